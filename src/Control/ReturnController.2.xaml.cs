@@ -10,18 +10,13 @@ namespace VideoPlay.Control
     /// </summary>
     public partial class ReturnController 
     {
-        public ReturnController()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
-        /// Sends itself as the message under the return token, which ListPlayerController receives
-        /// as its object payload.
+        /// Sends itself, typed as object, under the return token, so ListPlayerController's
+        /// Register&lt;object&gt; receives it.
         /// </summary>
         private void btnReturn_Click(object sender, RoutedEventArgs e)
         {
-            Messenger.Default.Send(this, MessengerTokenHelper.ReturnCommandToken);
+            Messenger.Default.Send<object>(this, MessengerTokenHelper.ReturnCommandToken);
 
         }
     }

@@ -15,10 +15,5 @@ namespace VideoPlay.Control
         {
             InitializeComponent();
         }
-
-        private void btnReturn_Click(object sender, RoutedEventArgs e)
-        {
-            
-        }
     }  
 }

@@ -34,9 +34,17 @@ namespace VideoPlay.Util
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(window.WindowState, MessengerTokenHelper.WindowStateToken);
         }
 
+        /// <summary>
+        /// Leaves full screen: undoes what ToggleFullscreenCommandExcuted does when maximized.
+        /// </summary>
         public static void NormalScreenCommandExcuted()
         {
             var window = Application.Current.MainWindow as Window;
+            if (window.WindowState == WindowState.Maximized)
+            {
+                window.WindowState = WindowState.Normal;
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(window.WindowState, MessengerTokenHelper.WindowStateToken);
+            }
         }
     }
 }

@@ -6,7 +6,6 @@ using FactoryModel.DbModel;
 using FactoryService.Util;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using NetPowAnalysis_Unite.Util;
 namespace VideoPlay.View
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using FactoryControl;
 using FactoryService.Util;
-using FactoryService.Util.File;
 using MaterialDesignThemes.Wpf;
 using Microsoft.Win32;
 using System;

@@ -1,5 +1,4 @@
 using FactoryService.Util;
-using FactoryService.Util.File;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;

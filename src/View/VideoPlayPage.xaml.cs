@@ -2,7 +2,6 @@ using FactoryModel;
 using FactoryModel.DbModel;
 using FactoryModel.Model;
 using FactoryService.Util;
-using FactoryService.XmlHelper;
 using GalaSoft.MvvmLight.Messaging;
 using MaterialDesignThemes.Wpf;
 using System;
@@ -19,7 +18,6 @@ using Unosquare.FFME;
 using Unosquare.FFME.Common;
 using VideoPlay.Control;
 using VideoPlay.Util;
-using VideoPlay.VideoViewModel;
 
 namespace VideoPlay.View
 {

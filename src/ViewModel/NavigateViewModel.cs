@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using FactoryModel.DbModel;
-using FactoryService.FileOption;
 using FactoryService.Util;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;

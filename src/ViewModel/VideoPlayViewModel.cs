@@ -315,13 +315,14 @@ namespace VideoPlay.ViewModel
                     inMemoryBitmap.Save(filename);
                     inMemoryBitmap.Dispose();
 
-                    // IsSend suppresses only the success balloon; the failure balloon is always
-                    // shown.
-                    if (!ValueBase.IsSend)
+                    // The success balloon shows only while IsSend is on; the failure balloon is
+                    // always shown.
+                    if (ValueBase.IsSend)
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
                             var customBalloon = new FancyBalloon(LanguageHelper.GetValue("ScreenshotSuccess"));
+                            customBalloon.DataContext = new FancybolloonViewModel() { FileFullName = filename, ImageSource = new BitmapImage(new Uri(filename)) };
                             App.Taskbar.ShowCustomBalloon(customBalloon, System.Windows.Controls.Primitives.PopupAnimation.Slide, 4000);//弹窗1
                             GC.Collect();
                         });
