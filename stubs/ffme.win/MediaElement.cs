@@ -194,9 +194,12 @@ namespace Unosquare.FFME
             }
         }
 
+        /// <summary>
+        /// Seeks to a position set from outside. A stream without a known end cannot seek.
+        /// </summary>
         private void OnPositionSet()
         {
-            if (!isReadingPosition)
+            if (!isReadingPosition && GetValue(PlaybackEndTimeProperty) != null)
             {
                 player.Position = (TimeSpan)GetValue(PositionProperty);
             }
