@@ -287,10 +287,13 @@ namespace VideoPlay.View
                     });
                     if (!isopened)
                     {
-                        new MessagePopUpBox().Show();
                         CustomXmlHelper.DeleteHistoryModel(historyModel);
-                        App.Locator.VideoPlay.VideoPlayHistoryModels.Remove(model);
-                        App.Locator.VideoPlay.VideoPlayListModels.Remove(model);
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            new MessagePopUpBox().Show();
+                            App.Locator.VideoPlay.VideoPlayHistoryModels.Remove(model);
+                            App.Locator.VideoPlay.VideoPlayListModels.Remove(model);
+                        });
                         return;
                     }
 
@@ -364,16 +367,19 @@ namespace VideoPlay.View
                     });
                     if (!isopened)
                     {
-                        new MessagePopUpBox().Show();
                         CustomXmlHelper.DeleteHistoryModel(historyModel);
-                        // The file model is matched by title and path, as in the load handler. A
-                        // missing match leaves the collections unchanged.
-                        _model = App.Locator.VideoPlay.VideoPlayHistoryModels.FirstOrDefault(p => p.Title == model.FileName && p.FileSource == model.FileFullName);
-                        if (_model != null)
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
-                            App.Locator.VideoPlay.VideoPlayHistoryModels.Remove(_model);
-                            App.Locator.VideoPlay.VideoPlayListModels.Remove(_model);
-                        }
+                            new MessagePopUpBox().Show();
+                            // The file model is matched by title and path, as in the load handler. A
+                            // missing match leaves the collections unchanged.
+                            _model = App.Locator.VideoPlay.VideoPlayHistoryModels.FirstOrDefault(p => p.Title == model.FileName && p.FileSource == model.FileFullName);
+                            if (_model != null)
+                            {
+                                App.Locator.VideoPlay.VideoPlayHistoryModels.Remove(_model);
+                                App.Locator.VideoPlay.VideoPlayListModels.Remove(_model);
+                            }
+                        });
                         return;
                     }
 

@@ -322,7 +322,12 @@ namespace VideoPlay.ViewModel
                         Application.Current.Dispatcher.Invoke(() =>
                         {
                             var customBalloon = new FancyBalloon(LanguageHelper.GetValue("ScreenshotSuccess"));
-                            customBalloon.DataContext = new FancybolloonViewModel() { FileFullName = filename, ImageSource = new BitmapImage(new Uri(filename)) };
+                            BitmapImage bimg = new BitmapImage();
+                            bimg.BeginInit();
+                            bimg.CacheOption = BitmapCacheOption.OnLoad;
+                            bimg.UriSource = new Uri(filename);
+                            bimg.EndInit();
+                            customBalloon.DataContext = new FancybolloonViewModel() { FileFullName = filename, ImageSource = bimg };
                             App.Taskbar.ShowCustomBalloon(customBalloon, System.Windows.Controls.Primitives.PopupAnimation.Slide, 4000);//弹窗1
                             GC.Collect();
                         });
@@ -1086,6 +1091,7 @@ namespace VideoPlay.ViewModel
                                 CreateTime = item.AddTime,
                                 ImageSource = bimg,
                                 LastPlayTime = item.LastPlayTime,
+                                Duration = item.Duration,
                             });
                         });
                     }
@@ -1101,6 +1107,7 @@ namespace VideoPlay.ViewModel
                                 CreateTime = item.AddTime,
                                 ImageSource = bimg,
                                 LastPlayTime = item.LastPlayTime,
+                                Duration = item.Duration,
                             });
                         });
                     }
@@ -1128,7 +1135,12 @@ namespace VideoPlay.ViewModel
             {
                 if (CheckFileType.CheckTrueFileName(file.FullName) == "6677")
                 {
-                    BitmapImage bimg = new BitmapImage(new Uri(file.FullName));
+                    // Loaded at once, so the file is not kept open and can be deleted.
+                    BitmapImage bimg = new BitmapImage();
+                    bimg.BeginInit();
+                    bimg.CacheOption = BitmapCacheOption.OnLoad;
+                    bimg.UriSource = new Uri(file.FullName);
+                    bimg.EndInit();
                     screenShotModels.Add(new ScreenShotListModel()
                     {
                         Image = bimg,

@@ -1,6 +1,6 @@
 // Stand-in for Unosquare.FFME.MediaElement of the FFME media engine, which no registry here serves.
 // It hands on to WPF's own MediaElement. Every member may be called from a worker thread and is
-// marshalled to the element's dispatcher.
+// marshalled to the element's dispatcher. It closes its media when it is unloaded.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -45,6 +45,8 @@ namespace Unosquare.FFME
         public MediaElement()
         {
             Content = player;
+            player.Volume = Volume;
+            Unloaded += (s, e) => CloseMedia();
             positionTimer = new DispatcherTimer(TimeSpan.FromMilliseconds(200), DispatcherPriority.Background, (s, e) => ReadPosition(), Dispatcher);
             positionTimer.Stop();
             player.MediaEnded += (s, e) => Ui(() => { ReadPosition(); SetState(MediaPlaybackState.Stop); });
@@ -108,7 +110,7 @@ namespace Unosquare.FFME
                 player.MediaFailed -= onFailed;
                 if (!isOpened)
                 {
-                    player.Close();
+                    CloseMedia();
                     return false;
                 }
                 SetValue(PlaybackEndTimeKey, player.NaturalDuration.HasTimeSpan ? player.NaturalDuration.TimeSpan : (TimeSpan?)null);
@@ -123,13 +125,7 @@ namespace Unosquare.FFME
 
         public Task<bool> Stop() => Act(() => { player.Stop(); SetState(MediaPlaybackState.Stop); ReadPosition(); });
 
-        public Task<bool> Close() => Act(() =>
-        {
-            player.Close();
-            player.Source = null;
-            SetState(MediaPlaybackState.Close);
-            SetValue(PlaybackEndTimeKey, null);
-        });
+        public Task<bool> Close() => Act(CloseMedia);
 
         public Task<bool> Seek(TimeSpan position) => Act(() => Position = position);
 
@@ -157,8 +153,14 @@ namespace Unosquare.FFME
             {
                 return null;
             }
+            // Drawn through a brush, so the player lands at the origin and not at its offset in the element.
+            var visual = new DrawingVisual();
+            using (DrawingContext context = visual.RenderOpen())
+            {
+                context.DrawRectangle(new VisualBrush(player), null, new Rect(0, 0, width, height));
+            }
             var frame = new RenderTargetBitmap(width, height, 96, 96, PixelFormats.Pbgra32);
-            frame.Render(player);
+            frame.Render(visual);
             var encoder = new BmpBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(frame));
             var stream = new MemoryStream();
@@ -166,6 +168,14 @@ namespace Unosquare.FFME
             stream.Position = 0;
             return new System.Drawing.Bitmap(stream);
         }).Task;
+
+        private void CloseMedia()
+        {
+            player.Close();
+            player.Source = null;
+            SetState(MediaPlaybackState.Close);
+            SetValue(PlaybackEndTimeKey, null);
+        }
 
         private T Ui<T>(Func<T> read) => Dispatcher.Invoke(read);
 
