@@ -158,6 +158,11 @@ namespace VideoPlay.View
 
         private void MainWindowLoaded(object sender, RoutedEventArgs arg)
         {
+            // A page loaded again, as on back navigation, keeps the timer and handlers set up on
+            // its first load.
+            if (MouseMoveTimer != null)
+                return;
+
             LastMouseMoveTime = DateTime.UtcNow;
 
             // The shared storyboard resources are pointed at dockPanel here, because the XAML
@@ -183,14 +188,14 @@ namespace VideoPlay.View
                 // the panel itself.
                 if (span.TotalMilliseconds >= 3000 && !dockPanel.IsMouseOver)
                 {
-                    // Once hidden, later ticks return early so the fade is not restarted every 150
-                    // ms.
+                    // Once the fade has begun, later ticks return early so it is not restarted
+                    // every 150 ms and can complete.
                     if (IsControllerHideCompleted == true)
                         return;
 
                     Cursor = System.Windows.Input.Cursors.None;
                     HideControllerAnimation?.Begin();
-                    IsControllerHideCompleted = false;
+                    IsControllerHideCompleted = true;
                 }
                 else
                 {

@@ -212,10 +212,11 @@ namespace VideoPlay.View
                         return;
                     }
 
-                    // The seek waits until the element reports Play.
+                    // The seek waits until the element reports Play. This runs on the UI thread,
+                    // so the wait yields to it instead of blocking it.
                     while (MediaElement.MediaState != MediaPlaybackState.Play)
                     {
-                        System.Threading.Thread.Sleep(1);
+                        await Task.Delay(1);
                     }
                     // The saved Duration value is the position playback resumes from.
                     await MediaElement.Seek(_model.Duration);
@@ -261,8 +262,8 @@ namespace VideoPlay.View
                };
                 CustomXmlHelper.UpdatePlayHistoryModel(historyModel);
                 DialogHost.Show(view, "RootDialog", VideoPlay.Util.RootDialog.ClosingEventHandler);
-                // The open runs on a worker thread, so panel, dialog and IsRun changes are passed
-                // to the UI dispatcher.
+                // The open runs on a worker thread, so panel, dialog, player state and IsRun are
+                // passed to the UI dispatcher.
                 await Task.Run(async () =>
                 {
                     MediaElementHelper.MediaElement = MediaElement;
@@ -297,7 +298,7 @@ namespace VideoPlay.View
                         return;
                     }
 
-                    while (MediaElement.MediaState != MediaPlaybackState.Play)
+                    while (Dispatcher.Invoke(() => MediaElement.MediaState) != MediaPlaybackState.Play)
                     {
                         System.Threading.Thread.Sleep(1);
                     }
@@ -383,7 +384,7 @@ namespace VideoPlay.View
                         return;
                     }
 
-                    if (VideoPlay.Util.MediaElementHelper.MediaElement.MediaState == MediaPlaybackState.Stop)
+                    if (Dispatcher.Invoke(() => VideoPlay.Util.MediaElementHelper.MediaElement.MediaState) == MediaPlaybackState.Stop)
 
                     {
                         await VideoPlay.Util.MediaElementHelper.MediaElement.Play();
@@ -411,6 +412,9 @@ namespace VideoPlay.View
         {
             try
             {
+                // A page loaded again, as on back navigation, keeps the timer and handlers set up
+                // on its first load.
+                if (MouseMoveTimer != null) return;
                 Messenger.Default.Register<object>(this, MessengerTokenHelper.ShowCursorsToken, ShowCursors);
 
                 LastMouseMoveTime = DateTime.UtcNow;

@@ -128,7 +128,7 @@ namespace VideoPlay.ViewModel
             {
                 PlayVideoCommandExcuted(VideoPlayListModels[index]);
             }
-            else
+            else if (VideoPlayListModels.Count > 0)
             {
                 PlayVideoCommandExcuted(VideoPlayListModels[0]);
             }
@@ -154,10 +154,10 @@ namespace VideoPlay.ViewModel
             {
                 PlayVideoCommandExcuted(VideoPlayListModels[index]);
             }
-            else
+            else if (VideoPlayListModels.Count > 0)
             {
                 // If the current item is not in the list, index ends at Count - 1, the same entry
-                // this branch picks.
+                // this branch picks. An empty list plays nothing.
                 PlayVideoCommandExcuted(VideoPlayListModels[VideoPlayListModels.Count - 1]);
             }
         }
@@ -182,6 +182,7 @@ namespace VideoPlay.ViewModel
             var _path = Path.Combine(ValueBase.ScreenShotFolder, str + ".png");
             var image = await MediaElementHelper.MediaElement.CaptureBitmapAsync();
             image.Save(_path);
+            image.Dispose();
             if (ValueBase.IsSend)
             {
                 BitmapImage bitmap = new BitmapImage(new Uri(_path));
@@ -227,11 +228,13 @@ namespace VideoPlay.ViewModel
             double speed;
             if (obj.Contains("x") && double.TryParse(obj.Replace("x", "").Trim(), out speed))
             {
-                // Pause, set the ratio, then play again so the new speed takes effect on resume.
+                // Pause, set the ratio, then play again so the new speed takes effect on resume;
+                // IsPlay follows the playback.
                 await MediaElementHelper.MediaElement.Pause();
                 MediaElementHelper.MediaElement.SpeedRatio = speed;
                 SpeedRatio = speed;
                 await MediaElementHelper.MediaElement.Play();
+                IsPlay = true;
             }
         }
 
@@ -272,9 +275,10 @@ namespace VideoPlay.ViewModel
         {
             if (MediaElementHelper.MediaElement != null)
             {
-                // The seek step scales with speed: at 2x this moves 20 seconds, clamped at zero.
-                var toSeconds = MediaElementHelper.MediaElement.Position.TotalSeconds - 10 * SpeedRatio;
-                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(toSeconds >= 0 ? toSeconds : 0));
+                // Step scales with speed and is clamped to the playback end time when that is
+                // known; a live stream has none.
+                var toSeconds = 10 * SpeedRatio + MediaElementHelper.MediaElement.Position.TotalSeconds;
+                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(toSeconds <= (MediaElementHelper.MediaElement.PlaybackEndTime?.TotalSeconds ?? toSeconds) ? toSeconds : MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds));
                 await MediaElementHelper.MediaElement.StepForward();
                 if (IsPlay)
                     await MediaElementHelper.MediaElement.Play();
@@ -295,10 +299,9 @@ namespace VideoPlay.ViewModel
         {
             if (MediaElementHelper.MediaElement != null)
             {
-                // Step scales with speed and is clamped to the playback end time; that end time
-                // must be known or .Value throws.
-                var toSeconds = 10 * SpeedRatio + MediaElementHelper.MediaElement.Position.TotalSeconds;
-                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(toSeconds <= MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds ? toSeconds : MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds));
+                // The seek step scales with speed: at 2x this moves 20 seconds, clamped at zero.
+                var toSeconds = MediaElementHelper.MediaElement.Position.TotalSeconds - 10 * SpeedRatio;
+                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(toSeconds >= 0 ? toSeconds : 0));
                 await MediaElementHelper.MediaElement.StepBackward();
                 if (IsPlay)
                     await MediaElementHelper.MediaElement.Play();
@@ -320,8 +323,8 @@ namespace VideoPlay.ViewModel
             if (MediaElementHelper.MediaElement != null && MediaElementHelper.MediaElement.IsEnabled)
             {
                 // Within the last second, playback restarts from the beginning instead of stopping
-                // at once.
-                if (MediaElementHelper.MediaElement.RemainingDuration.Value.TotalSeconds < 1)
+                // at once. A live stream has no remaining duration and plays on.
+                if (MediaElementHelper.MediaElement.RemainingDuration?.TotalSeconds < 1)
                 {
                     await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(0));
                     await MediaElementHelper.MediaElement.StepBackward();
@@ -372,9 +375,9 @@ namespace VideoPlay.ViewModel
                                 if (concurrentQueue.TryDequeue(out VideoPlayListModel videoPlayListModel))
                                 {
                                     PlayVideo(videoPlayListModel);
-                                    // The countdown is lowered by resetting it to its initial
-                                    // count minus one.
-                                    countdown.Reset(countdown.InitialCount - 1);
+                                    // Signal lowers the countdown by one atomically, so workers
+                                    // that finish together lose no step.
+                                    countdown.Signal();
                                 }
                             }
                         });
@@ -390,7 +393,7 @@ namespace VideoPlay.ViewModel
                                 if (concurrentQueue.TryDequeue(out VideoPlayListModel videoPlayListModel))
                                 {
                                     PlayVideo(videoPlayListModel);
-                                    countdown.Reset(countdown.InitialCount - 1);
+                                    countdown.Signal();
                                 }
                             }
                         });
@@ -512,8 +515,9 @@ namespace VideoPlay.ViewModel
         }
 
         /// <summary>
-        /// Only files whose first two bytes read as "6677" in decimal are listed; newest first
-        /// relies on timestamp filenames sorting by name.
+        /// Only files whose first two bytes read as "6677" (BMP) or "13780" (PNG, as the captures
+        /// are saved) in decimal are listed; newest first relies on timestamp filenames sorting by
+        /// name.
         /// </summary>
         public void RefreshScreenShot()
         {
@@ -522,7 +526,7 @@ namespace VideoPlay.ViewModel
             var directoryInfo = new DirectoryInfo(ValueBase.ScreenShotFolder);
             foreach (var item in directoryInfo.GetFiles())
             {
-                if (item.FullName.CheckTrueFileName() == "6677")
+                if (item.FullName.CheckTrueFileName() == "6677" || item.FullName.CheckTrueFileName() == "13780")
                 {
                     BitmapImage bitmap = new BitmapImage(new Uri(item.FullName));
                     screenShotModels.Add(new ScreenShotListModel() { Image = bitmap, ImageSource = item.FullName, Key = item.Name });

@@ -388,12 +388,13 @@ namespace VideoPlay.ViewModel
             // the label and closes the popup.
             if(obj.Contains("x")&&double.TryParse(obj.Replace("x", "").Trim(), out double speed))
             {
-                // Pause, set, then Play, so choosing a rate always leaves playback running; IsPlay
-                // is not changed here.
+                // Pause, set, then Play, so choosing a rate always leaves playback running, and
+                // IsPlay says so.
                 await MediaElementHelper.MediaElement.Pause();
                 MediaElementHelper.MediaElement.SpeedRatio = speed;
                 SpeedRatio = speed;
                 await MediaElementHelper.MediaElement.Play();
+                IsPlay = true;
             }
         }
         #endregion
@@ -409,10 +410,10 @@ namespace VideoPlay.ViewModel
                 ProgessControl view = new ProgessControl();
                 if (MediaElementHelper.MediaElement != null && MediaElementHelper.MediaElement.IsOpen)
                 {
-                    // Stores the position as the resume point unless under 500 ms remain. With an
-                    // end of 60 000 ms, position 59 700 ms stores zero and rewinds; position 30
-                    // 000 ms stores 30 s.
-                    if(MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalMilliseconds- MediaElementHelper.MediaElement.Position.TotalMilliseconds > 500)
+                    // Stores the position as the resume point unless under 500 ms remain or the end
+                    // is unknown, as for a live stream. With an end of 60 000 ms, position 59 700
+                    // ms stores zero and rewinds; position 30 000 ms stores 30 s.
+                    if(MediaElementHelper.MediaElement.PlaybackEndTime?.TotalMilliseconds- MediaElementHelper.MediaElement.Position.TotalMilliseconds > 500)
                     {
                         CurrentVideoPlayListModel.Duration = MediaElementHelper.MediaElement.Position;
                     }
@@ -509,10 +510,11 @@ namespace VideoPlay.ViewModel
         {
             if (MediaElementHelper.MediaElement != null)
             {
-                // Seeks to the current position minus 10 s times SpeedRatio, clamped at zero. At
-                // 2x from 30 s this lands on 10 s; from 15 s it lands on 0.
-                double frist = MediaElementHelper.MediaElement.Position.TotalSeconds - 10*SpeedRatio;
-                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(frist >= 0 ? frist : 0));
+                // Seeks to the current position plus 10 s times SpeedRatio, clamped at
+                // PlaybackEndTime when it is known. At 1x from 55 s with a 60 s end, this lands on
+                // 60 s.
+                double frist = 10*SpeedRatio + MediaElementHelper.MediaElement.Position.TotalSeconds;
+                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(frist <= (MediaElementHelper.MediaElement.PlaybackEndTime?.TotalSeconds ?? frist) ? frist : MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds));
                 await MediaElementHelper.MediaElement.StepForward();
                 // Resumes only when IsPlay is true, so a paused player stays paused after the
                 // seek.
@@ -541,10 +543,10 @@ namespace VideoPlay.ViewModel
         {
             if (MediaElementHelper.MediaElement != null)
             {
-                // Seeks to the current position plus 10 s times SpeedRatio, clamped at
-                // PlaybackEndTime. At 1x from 55 s with a 60 s end, this lands on 60 s.
-                double frist = 10*SpeedRatio + MediaElementHelper.MediaElement.Position.TotalSeconds;
-                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(frist <= MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds ? frist : MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds));
+                // Seeks to the current position minus 10 s times SpeedRatio, clamped at zero. At
+                // 2x from 30 s this lands on 10 s; from 15 s it lands on 0.
+                double frist = MediaElementHelper.MediaElement.Position.TotalSeconds - 10*SpeedRatio;
+                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(frist >= 0 ? frist : 0));
                 await MediaElementHelper.MediaElement.StepBackward();
                 if (IsPlay)
                 {
@@ -574,9 +576,9 @@ namespace VideoPlay.ViewModel
         {
             if (MediaElementHelper.MediaElement != null && MediaElementHelper.MediaElement.IsEnabled)
             {
-                // With under 1 s left, or no known remaining duration, Stop is called instead of
-                // Play. IsPlay is still set to true below.
-                if(MediaElementHelper.MediaElement.RemainingDuration==null || MediaElementHelper.MediaElement.RemainingDuration.Value.TotalSeconds < 1)
+                // With under 1 s left, Stop is called instead of Play. A live stream has no known
+                // remaining duration and plays on. IsPlay is still set to true below.
+                if(MediaElementHelper.MediaElement.RemainingDuration!=null && MediaElementHelper.MediaElement.RemainingDuration.Value.TotalSeconds < 1)
                 {
                     await MediaElementHelper.MediaElement.Stop();
                 }
@@ -622,10 +624,10 @@ namespace VideoPlay.ViewModel
                         if (!queue.IsEmpty && queue.TryDequeue(out next))
                         {
                             PlayVideo(next);
-                            // Reset sets both InitialCount and CurrentCount to the new value, so
-                            // each added file lowers the count by one: 3 files give 3, 2, 1, 0. At
-                            // zero the event is set and the wait loop below ends.
-                            countdownEvent.Reset(countdownEvent.InitialCount - 1);
+                            // Signal lowers the count by one atomically, so workers that finish
+                            // together lose no step: 3 files give 3, 2, 1, 0. At zero the event is
+                            // set and the wait loop below ends.
+                            countdownEvent.Signal();
                         }
                     };
                     Task[] workers = new Task[workerCount];
@@ -1239,7 +1241,7 @@ namespace VideoPlay.ViewModel
                             // Same countdown scheme as for local files. With one queued item and
                             // three workers, one worker adds it, dropping the count from 1 to 0,
                             // and the other two return without work.
-                            countdownEvent.Reset(countdownEvent.InitialCount - 1);
+                            countdownEvent.Signal();
                         });
                     }
                     while (true)
@@ -1253,7 +1255,7 @@ namespace VideoPlay.ViewModel
                                 return;
                             }
                             PlayVideo(infor);
-                            countdownEvent.Reset(countdownEvent.InitialCount - 1);
+                            countdownEvent.Signal();
                         });
 
                         // Wait(0) only checks and never blocks. The loop stops once the single
