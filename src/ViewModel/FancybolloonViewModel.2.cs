@@ -41,11 +41,13 @@ namespace VideoPlay.ViewModel
                 FileName = "explorer",
                 Arguments = "/select,\"" + (FileFullName ?? string.Empty).Replace("\"", string.Empty) + "\""
             };
-            Process p = new Process
+            using (Process p = new Process
             {
                 StartInfo = info,
-            };
-            p.Start();
+            })
+            {
+                p.Start();
+            }
         }
 
         public string FileFullName

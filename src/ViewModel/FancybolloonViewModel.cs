@@ -28,12 +28,14 @@ namespace VideoPlay.ViewModel
 
         private void OpenImageCommandExcuted()
         {
-            Process process = new Process();
-            process.StartInfo.FileName = "explorer";
-            // The explorer /select switch opens the folder holding FileFullName with that file
-            // highlighted.
-            process.StartInfo.Arguments = "/select," + FileFullName;
-            process.Start();
+            using (Process process = new Process())
+            {
+                process.StartInfo.FileName = "explorer";
+                // The explorer /select switch opens the folder holding FileFullName with that file
+                // highlighted. The path is quoted, so a comma in it does not split it.
+                process.StartInfo.Arguments = "/select,\"" + FileFullName + "\"";
+                process.Start();
+            }
         }
 
         public string FileFullName { get => fileFullName; set => Set(ref fileFullName, value); }

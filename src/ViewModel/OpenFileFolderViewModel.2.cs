@@ -37,6 +37,10 @@ namespace VideoPlay.ViewModel
         private ObservableCollection<VideoFileModel> videoFileList;
         private bool hasVideoFile;
         private string searchText;
+        /// <summary>
+        /// Raised by each new scan on the UI thread; a scan adds only while it is still the newest.
+        /// </summary>
+        private int scanVersion;
 
         /// <summary>
         /// Removes the screenshot from the shared list first, then deletes its file if it is still
@@ -55,12 +59,14 @@ namespace VideoPlay.ViewModel
         private void OpenImageCommandExcuted(ScreenShotListModel obj)
         {
             // Opens Explorer with the screenshot highlighted in its folder.
-            Process process = new Process();
-            process.StartInfo.FileName = "explorer";
-            // Quotes are stripped from the path so it cannot close the quoted /select argument
-            // early; a null path becomes an empty argument.
-            process.StartInfo.Arguments = "/select,\"" + (obj.ImageSource ?? string.Empty).Replace("\"", string.Empty) + "\"";
-            process.Start();
+            using (Process process = new Process())
+            {
+                process.StartInfo.FileName = "explorer";
+                // Quotes are stripped from the path so it cannot close the quoted /select argument
+                // early; a null path becomes an empty argument.
+                process.StartInfo.Arguments = "/select,\"" + (obj.ImageSource ?? string.Empty).Replace("\"", string.Empty) + "\"";
+                process.Start();
+            }
         }
 
         /// <summary>
@@ -263,23 +269,27 @@ namespace VideoPlay.ViewModel
             // Clear runs on the calling thread before the task starts, so old results are gone
             // before new ones are added.
             VideoFileList.Clear();
+            HasVideoFile = false;
+            int version = ++scanVersion;
             Task.Run(() =>
             {
                 DirectoryInfo folder = new DirectoryInfo(model.FolderFullName);
-                Recursion(folder);
+                Recursion(folder, version);
             });
         }
 
         private void SearchVideoFileList(List<FolderModel> folders, string fileName)
         {
             VideoFileList.Clear();
+            HasVideoFile = false;
+            int version = ++scanVersion;
             Task.Run(() =>
             {
                 //开始搜索
                 foreach (var item in folders)
                 {
                     DirectoryInfo folder = new DirectoryInfo(item.FolderFullName);
-                    Recursion(folder, fileName);
+                    Recursion(folder, version, fileName);
                 }
             });
         }
@@ -288,8 +298,9 @@ namespace VideoPlay.ViewModel
         /// 遍历文件
         /// </summary>
         /// <param name="directory">文件夹</param>
+        /// <param name="version">the scan's number; once a newer scan has started, this one adds nothing more</param>
         /// <param name="fileName">模糊搜索文件名</param>
-        private void Recursion(DirectoryInfo directory, string fileName = null)
+        private void Recursion(DirectoryInfo directory, int version, string fileName = null)
         {
             // Thumbnails are 256 wide and 256 * 9 / 16 = 144 high, a 16:9 size.
             int pic_size = 256;
@@ -309,6 +320,8 @@ namespace VideoPlay.ViewModel
                         // thread, since this method runs on a worker thread.
                         Application.Current.Dispatcher.Invoke(() =>
                         {
+                            if (version != scanVersion)
+                                return;
                             var imgsource = WindowsThumbnailProvider.BitmapToBitmapImage(file.FullName, pic_size, pic_size * 9 / 16, ThumbnailOptions.None);
                             VideoFileList.Add(new VideoFileModel
                             {
@@ -327,6 +340,8 @@ namespace VideoPlay.ViewModel
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
+                            if (version != scanVersion)
+                                return;
                             var imgsource = WindowsThumbnailProvider.BitmapToBitmapImage(file.FullName, pic_size, pic_size * 9 / 16, ThumbnailOptions.None);
                             VideoFileList.Add(new VideoFileModel
                             {

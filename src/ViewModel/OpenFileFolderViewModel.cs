@@ -28,6 +28,10 @@ namespace VideoPlay.ViewModel
         private ObservableCollection<VideoFileModel> videoFileList;
         private bool hasVideoFile;
         private string searchText;
+        /// <summary>
+        /// Raised by each new scan on the UI thread; a scan adds only while it is still the newest.
+        /// </summary>
+        private int scanVersion;
 
         public OpenFileFolderViewModel()
         {
@@ -53,10 +57,12 @@ namespace VideoPlay.ViewModel
 
         private void OpenImageCommandExcuted(ScreenShotListModel obj)
         {
-            System.Diagnostics.Process process = new System.Diagnostics.Process();
-            process.StartInfo.FileName = "explorer";
-            process.StartInfo.Arguments = "/select," + obj.ImageSource;
-            process.Start();
+            using (System.Diagnostics.Process process = new System.Diagnostics.Process())
+            {
+                process.StartInfo.FileName = "explorer";
+                process.StartInfo.Arguments = "/select,\"" + obj.ImageSource + "\"";
+                process.Start();
+            }
         }
 
         public void TextChangedCommandExcuted(string text)
@@ -183,23 +189,27 @@ namespace VideoPlay.ViewModel
             // Clear runs on the calling thread before the scan starts. The scan itself runs on a
             // pool thread.
             VideoFileList.Clear();
+            HasVideoFile = false;
+            int version = ++scanVersion;
 
             Task.Run(() => {
 
                 DirectoryInfo directory = new DirectoryInfo(model.FolderFullName);
-                Recursion(directory);
+                Recursion(directory, version);
             });
         }
 
         private void SearchVideoFileList(List<FolderModel> folders,string fileName)
         {
             VideoFileList.Clear();
+            HasVideoFile = false;
+            int version = ++scanVersion;
 
             Task.Run(() => {
                 foreach (var item in folders)
                 {
                     DirectoryInfo directory = new DirectoryInfo(item.FolderFullName);
-                    Recursion(directory, fileName);
+                    Recursion(directory, version, fileName);
                 }     
             });
         }
@@ -209,9 +219,10 @@ namespace VideoPlay.ViewModel
 
         /// <summary>
         /// Only the files directly inside directory are scanned; subdirectories are not visited.
-        /// With fileName null or whitespace, every video file is listed.
+        /// With fileName null or whitespace, every video file is listed. Once a newer scan has
+        /// started, this one adds nothing more.
         /// </summary>
-        private void Recursion(DirectoryInfo directory,string fileName=null)
+        private void Recursion(DirectoryInfo directory,int version,string fileName=null)
         {
             // Thumbnails are 16:9, so the size is 256 wide by 256 * 9 / 16 = 144 high.
             int pic_size = 256;
@@ -227,6 +238,7 @@ namespace VideoPlay.ViewModel
                         // already includes this file.
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
+                            if (version != scanVersion) return;
                             BitmapSource bitmapSource= WindowsThumbnailProvider.BitmapToBitmapImage(file.FullName,pic_size,pic_size * 9 / 16);
                             VideoFileList.Add(new VideoFileModel() { FileName = file.Name, FileFullName = file.FullName, ImageSource=bitmapSource });
                         }));
@@ -241,6 +253,7 @@ namespace VideoPlay.ViewModel
                     {
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
+                            if (version != scanVersion) return;
                             BitmapSource bitmapSource = WindowsThumbnailProvider.BitmapToBitmapImage(file.FullName, pic_size, pic_size * 9 / 16);
                             VideoFileList.Add(new VideoFileModel() { FileName = file.Name, FileFullName = file.FullName, ImageSource = bitmapSource });
                         }));
