@@ -31,12 +31,12 @@ namespace VideoPlay.Util
             ResourceDictionary culture = null;
             try
             {
-                // LoadLanguage falls back on CurrentCulture, while Getlanguage and GetValue fall
-                // back on CurrentUICulture; the two can name different files.
+                // Like Getlanguage and GetValue, a blank setting falls back on CurrentUICulture,
+                // so all three name the same file.
                 string culturestr = ValueBase.GetSetting(SettingEnum.LanguageSettingStateAttribute);
                 if (string.IsNullOrWhiteSpace(culturestr))
                 {
-                    CultureInfo ci = Thread.CurrentThread.CurrentCulture;
+                    CultureInfo ci = Thread.CurrentThread.CurrentUICulture;
                     culture = Application.LoadComponent(new Uri($"/Resource/language/{ci.Name}.xaml", UriKind.Relative)) as ResourceDictionary;
                 }
                 else

@@ -21,8 +21,7 @@ namespace VideoPlay.Util
             if (window.WindowState == WindowState.Maximized)
             {
                 window.WindowState = WindowState.Normal;
-                //加载禁用休眠
-                WindowStatus.DisableDisplayTimeout();
+                WindowStatus.EnableDisplayTimeout();
             }
             else
             {
@@ -43,6 +42,7 @@ namespace VideoPlay.Util
             if (window.WindowState == WindowState.Maximized)
             {
                 window.WindowState = WindowState.Normal;
+                WindowStatus.EnableDisplayTimeout();
                 GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(window.WindowState, MessengerTokenHelper.WindowStateToken);
             }
         }

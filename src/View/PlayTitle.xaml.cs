@@ -34,12 +34,12 @@ namespace VideoPlay.View
         {
             Window temp = Application.Current.MainWindow;
             // Maximised uses no border so content fills the screen; normal restores a 20-pixel
-            // border. Both paths disable the display timeout.
+            // border. Maximised keeps the display awake; normal lets it sleep again.
             if (temp.WindowState == WindowState.Maximized)
             {
                 temp.WindowState = WindowState.Normal;
                 App.Locator.VideoPlay.MainWindow.BorderThickness = new Thickness(20);      
-                WindowStatus.DisableDisplayTimeout();
+                WindowStatus.EnableDisplayTimeout();
             }
             else
             {

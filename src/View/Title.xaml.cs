@@ -62,7 +62,7 @@ namespace VideoPlay.View
                 w.WindowState = WindowState.Normal;
                 // The main window has a 20-unit border in normal state and none when maximized.
                 App.Locator.VideoPlay.MainWindow.BorderThickness = new Thickness(20);
-                WindowStatus.DisableDisplayTimeout();
+                WindowStatus.EnableDisplayTimeout();
             }
             else
             {
@@ -94,7 +94,7 @@ namespace VideoPlay.View
                     if (win.WindowState == WindowState.Maximized)        //判断目前窗口状态，进而执行相应操作
                     {
                         win.WindowState = WindowState.Normal;
-                        WindowStatus.DisableDisplayTimeout();
+                        WindowStatus.EnableDisplayTimeout();
                     }
                     else
                     {
