@@ -526,7 +526,8 @@ namespace VideoPlay.ViewModel
             var directoryInfo = new DirectoryInfo(ValueBase.ScreenShotFolder);
             foreach (var item in directoryInfo.GetFiles())
             {
-                if (item.FullName.CheckTrueFileName() == "6677" || item.FullName.CheckTrueFileName() == "13780")
+                var fileType = item.FullName.CheckTrueFileName();
+                if (fileType == "6677" || fileType == "13780")
                 {
                     BitmapImage bitmap = new BitmapImage(new Uri(item.FullName));
                     screenShotModels.Add(new ScreenShotListModel() { Image = bitmap, ImageSource = item.FullName, Key = item.Name });
