@@ -12,7 +12,7 @@ namespace VideoPlay.Control
         public ListPlayerController()
         {
             InitializeComponent();
-            // The payload of a return message is ignored. It only checks text3.
+            // The payload of a return message is ignored. It only checks rbtPlayList.
             Messenger.Default.Register<object>(this, FactoryService.Util.MessengerTokenHelper.ReturnCommandToken, ReturnCommand);
             App.LanguageChange += languageChange;
             this.Loaded += ListPlayerController_Loaded;
@@ -24,49 +24,49 @@ namespace VideoPlay.Control
         }
 
         /// <summary>
-        /// The text5 checks run last and override the text1 size. For example, text1 at 12
-        /// characters and text5 at 26 characters end at 11. Only when neither check applies is the
-        /// size 16.
+        /// The rbtPlayHistory checks run last and override the txtTitle size. For example, txtTitle
+        /// at 12 characters and rbtPlayHistory at 26 characters end at 11. Only when neither check
+        /// applies is the size 16.
         /// </summary>
         private void languageChange()
         {
            
             bool flag = false;
-            if (text1.Text.Length > 10)
+            if (txtTitle.Text.Length > 10)
             {
-                this.FontSize(14);
+                this.SetMenuFontSize(14);
                 flag = true;
             }
-            if (text5.ContentText.Length > 29)
+            if (rbtPlayHistory.ContentText.Length > 29)
             {
-                this.FontSize(9);
+                this.SetMenuFontSize(9);
                 flag = true;
             }
-            else if (text5.ContentText.Length > 24)
+            else if (rbtPlayHistory.ContentText.Length > 24)
             {
-                this.FontSize(11);
+                this.SetMenuFontSize(11);
                 flag = true;
             }
 
             if (!flag) {
-                this.FontSize(16);
+                this.SetMenuFontSize(16);
             }
         }
 
-        private void FontSize(int num)
+        private void SetMenuFontSize(int num)
         {
-            // text9 keeps its own size.
-            text1.FontSize = num;            
-            text2.ContentTextFontSize = num;
-            text3.ContentTextFontSize = num;
-            text4.ContentTextFontSize = num;
-            text5.ContentTextFontSize = num;
-            text10.ContentTextFontSize = num;
+            // rbtOpenFile keeps its own size.
+            txtTitle.FontSize = num;            
+            rbtScreenShot.ContentTextFontSize = num;
+            rbtPlayList.ContentTextFontSize = num;
+            rbtOpenFolder.ContentTextFontSize = num;
+            rbtPlayHistory.ContentTextFontSize = num;
+            rbtOpenUrl.ContentTextFontSize = num;
         }
 
         private void ReturnCommand(object obj)
         {
-            this.text3.IsChecked = true;
+            this.rbtPlayList.IsChecked = true;
         }
     }
 }

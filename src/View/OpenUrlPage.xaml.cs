@@ -19,12 +19,12 @@ namespace VideoPlay.View
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
             this.Close();
-            // If nothing is playing after closing, the third left-menu entry is checked and its
-            // command run.
+            // If nothing is playing after closing, the left menu's play list entry is checked and
+            // its command run.
             if (!App.Locator.VideoPlay.IsOpen)
             {
-                App.Locator.VideoPlay.MainWindow.LfetMenu.text3.IsChecked = true;
-                App.Locator.VideoPlay.MainWindow.LfetMenu.text3.Command.Execute(null);
+                App.Locator.VideoPlay.MainWindow.LeftMenu.rbtPlayList.IsChecked = true;
+                App.Locator.VideoPlay.MainWindow.LeftMenu.rbtPlayList.Command.Execute(null);
             }
 
         }

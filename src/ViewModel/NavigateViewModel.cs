@@ -98,7 +98,7 @@ namespace VideoPlay.ViewModel
                     CustomXmlHelper.UpdatePlayListModel(new PlayListModel() { FileSource = App.Locator.VideoPlay.CurrentVideoPlayListModel.FileSource, VideoTitle = App.Locator.VideoPlay.CurrentVideoPlayListModel.Title, Duration = App.Locator.VideoPlay.CurrentVideoPlayListModel.Duration });
                     await MediaElementHelper.MediaElement.Close();
                     // Keeps the left menu's checked entry in step with the page shown below.
-                    App.Locator.VideoPlay.MainWindow.LfetMenu.text3.IsChecked = true;
+                    App.Locator.VideoPlay.MainWindow.LeftMenu.rbtPlayList.IsChecked = true;
                 }
 
                 if (!(NavigateHelper.Frame.Content is PlayListPage))

@@ -668,13 +668,13 @@ namespace VideoPlay.ViewModel
                 });
                 return;
             }
-            // Reached when the dialog was cancelled. With nothing open yet, the left menu's text3
-            // is checked and its command run. MainWindow must already be set by
+            // Reached when the dialog was cancelled. With nothing open yet, the left menu's
+            // rbtPlayList is checked and its command run. MainWindow must already be set by
             // MinWindowLoadCommandExcuted.
             if (!IsOpen)
             {
-                MainWindow.LfetMenu.text3.IsChecked = true;
-                MainWindow.LfetMenu.text3.Command.Execute(null);
+                MainWindow.LeftMenu.rbtPlayList.IsChecked = true;
+                MainWindow.LeftMenu.rbtPlayList.Command.Execute(null);
             }
         }
 
