@@ -72,9 +72,9 @@ namespace VideoPlay.View
             InitializeComponent();
 
             _model = model;
-            // Both constructors hook MainWindowLoaded before the page's own load handler, so the
-            // idle-hide timer is set up before playback starts.
-            this.Loaded += MainWindowLoaded;
+            // Both constructors hook SetUpControllerHiding before the page's own load handler, so
+            // the idle-hide timer is set up before playback starts.
+            this.Loaded += SetUpControllerHiding;
             this.Loaded += VideoPlayPage_Loaded;
         }
 
@@ -83,7 +83,7 @@ namespace VideoPlay.View
             InitializeComponent();
 
             fileModel = model;
-            this.Loaded += MainWindowLoaded;
+            this.Loaded += SetUpControllerHiding;
             this.Loaded += VideoPlayPageForFileModel_Loaded;
         }
 
@@ -156,7 +156,7 @@ namespace VideoPlay.View
             }), System.Windows.Threading.DispatcherPriority.Loaded);
         }
 
-        private void MainWindowLoaded(object sender, RoutedEventArgs arg)
+        private void SetUpControllerHiding(object sender, RoutedEventArgs arg)
         {
             // A page loaded again, as on back navigation, keeps the timer and handlers set up on
             // its first load.

@@ -53,10 +53,10 @@ namespace VideoPlay.View
         {
             InitializeComponent();
             _model = model;
-            dockPane2.Visibility = Visibility.Collapsed;
+            audioCover.Visibility = Visibility.Collapsed;
             // Loaded handlers run in the order they are added, so the idle-hide setup runs before
             // playback starts.
-            Loaded += new RoutedEventHandler(MainWindowLoaded);
+            Loaded += new RoutedEventHandler(SetUpControllerHiding);
             Loaded += new RoutedEventHandler(VideoPlayPage_Loaded);
             MouseLeftButtonDown += VideoPlayPage_MouseLeftButtonDown;
         }
@@ -68,8 +68,8 @@ namespace VideoPlay.View
         {
             InitializeComponent();
             fileModel = model;
-            dockPane2.Visibility = Visibility.Collapsed;
-            Loaded += new RoutedEventHandler(MainWindowLoaded);
+            audioCover.Visibility = Visibility.Collapsed;
+            Loaded += new RoutedEventHandler(SetUpControllerHiding);
             Loaded += new RoutedEventHandler(VideoPlayPageForFileModel_Loaded);
             MouseLeftButtonDown += VideoPlayPage_MouseLeftButtonDown;
         }
@@ -121,11 +121,11 @@ namespace VideoPlay.View
                     bool isopened = await MediaElement.Open(new Uri(historyModel.FileSource));
                     if (JudgeFile(historyModel.FileSource))
                     {
-                        dockPane2.Visibility = Visibility.Visible;
+                        audioCover.Visibility = Visibility.Visible;
                     }
                     else
                     {
-                        dockPane2.Visibility = Visibility.Collapsed;
+                        audioCover.Visibility = Visibility.Collapsed;
                     }
                     // The loading dialog is closed whether or not the open succeeded, before any
                     // error popup is shown.
@@ -196,11 +196,11 @@ namespace VideoPlay.View
                     bool isopened = await MediaElement.Open(new Uri(historyModel.FileSource));
                     if (JudgeFile(historyModel.FileSource))
                     {
-                        dockPane2.Visibility = Visibility.Visible;
+                        audioCover.Visibility = Visibility.Visible;
                     }
                     else
                     {
-                        dockPane2.Visibility = Visibility.Collapsed;
+                        audioCover.Visibility = Visibility.Collapsed;
                     }
                     DialogHost.CloseDialogCommand.Execute(null, view);
                     if (!isopened)
@@ -272,14 +272,14 @@ namespace VideoPlay.View
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            dockPane2.Visibility = Visibility.Visible;
+                            audioCover.Visibility = Visibility.Visible;
                         });
                     }
                     else
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            dockPane2.Visibility = Visibility.Collapsed;
+                            audioCover.Visibility = Visibility.Collapsed;
                         });
                     }
                     Application.Current.Dispatcher.Invoke(() =>
@@ -351,14 +351,14 @@ namespace VideoPlay.View
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            dockPane2.Visibility = Visibility.Visible;
+                            audioCover.Visibility = Visibility.Visible;
                         });
                     }
                     else
                     {
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            dockPane2.Visibility = Visibility.Collapsed;
+                            audioCover.Visibility = Visibility.Collapsed;
                         });
                     }
 
@@ -408,7 +408,7 @@ namespace VideoPlay.View
 
 
 
-        private void MainWindowLoaded(object sender, RoutedEventArgs arg)
+        private void SetUpControllerHiding(object sender, RoutedEventArgs arg)
         {
             try
             {
@@ -498,10 +498,10 @@ namespace VideoPlay.View
         /// shown. Case is ignored, so "Song.FLAC" matches ".flac". A name with no extension never
         /// matches.
         /// </summary>
-        public bool JudgeFile(string FinalSyllable)
+        public bool JudgeFile(string path)
         {
             List<string> audioType = new List<string>() { ".mp3", ".aac", ".ac3", ".amr", ".ape", ".cda", ".dts", ".flac", ".mla", ".m2a", ".m4a", ".mid", ".mka", ".mp2", ".mp2", ".mpa", ".ogg", ".ra", ".tak", ".ttk", ".wav", ".wma", ".wv",".dff" };
-            if (audioType.Contains(Path.GetExtension(FinalSyllable), StringComparer.OrdinalIgnoreCase))
+            if (audioType.Contains(Path.GetExtension(path), StringComparer.OrdinalIgnoreCase))
             {
                 return true;
             }

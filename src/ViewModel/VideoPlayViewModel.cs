@@ -893,12 +893,12 @@ namespace VideoPlay.ViewModel
         /// <summary>
         /// 判断文件
         /// </summary>
-        public bool JudgeFile(string FinalSyllable)
+        public bool JudgeFile(string path)
         {
-            List<string> listpp2 = new List<string>() { ".mp3", ".aac", ".ac3", ".amr", ".ape", ".cda", ".dts", ".flac", ".mla", ".m2a", ".m4a", ".mid", ".mka", ".mp2", ".mp2", ".mpa", ".ogg", ".ra", ".tak", ".ttk", ".wav", ".wma", ".wv", ".dff" };
+            List<string> audioType = new List<string>() { ".mp3", ".aac", ".ac3", ".amr", ".ape", ".cda", ".dts", ".flac", ".mla", ".m2a", ".m4a", ".mid", ".mka", ".mp2", ".mp2", ".mpa", ".ogg", ".ra", ".tak", ".ttk", ".wav", ".wma", ".wv", ".dff" };
             // List.Contains compares ordinally and is case sensitive, so ".MP3" is not matched and
             // takes the video thumbnail path.
-            if (listpp2.Contains(System.IO.Path.GetExtension(FinalSyllable)))
+            if (audioType.Contains(System.IO.Path.GetExtension(path)))
             {
                 return true;
             }
