@@ -15,7 +15,7 @@ namespace VideoPlay
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            App.Locator.VideoPlay.MinWindowLoadCommand.Execute(this);
+            App.Locator.VideoPlay.MainWindowLoadCommand.Execute(this);
             App.Locator.OnApplicationLoaded();
         }
 

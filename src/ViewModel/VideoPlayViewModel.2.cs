@@ -206,9 +206,9 @@ namespace VideoPlay.ViewModel
         /// </summary>
         private async void MediaElement_PositionChanged(object sender, PositionChangedEventArgs e)
         {
-            var enpositionnd = e.Position;
-            var endPostion = MediaElementHelper.MediaElement.PlaybackEndTime;
-            if (enpositionnd == endPostion)
+            var position = e.Position;
+            var endTime = MediaElementHelper.MediaElement.PlaybackEndTime;
+            if (position == endTime)
             {
                 await MediaElementHelper.MediaElement.Pause();
                 // IsPlay is set before moving on so the next item starts in the playing state.
@@ -605,7 +605,7 @@ namespace VideoPlay.ViewModel
             {
                 if (videoPlayListModels == null)
                 {
-                    videoPlayListModels = new ObservableCollection<VideoPlayListModel>(new List<VideoPlayListModel>());
+                    videoPlayListModels = new ObservableCollection<VideoPlayListModel>();
                     foreach (var item in CustomXmlHelper.GetPlayListModels())
                     {
                         if (File.Exists(item.FileSource))
@@ -637,7 +637,7 @@ namespace VideoPlay.ViewModel
             {
                 if (videoPlayHistoryModels == null)
                 {
-                    videoPlayHistoryModels = new ObservableCollection<VideoPlayListModel>(new List<VideoPlayListModel>());
+                    videoPlayHistoryModels = new ObservableCollection<VideoPlayListModel>();
                     RefreshPlayHistory();
                 }
 

@@ -105,9 +105,9 @@ namespace VideoPlay.ViewModel
         public RelayCommand PlayListShowCommand { get; private set; }
 
         /// <summary>
-        /// 菜单栏加载完成的命令
+        /// 主窗口加载完成的命令
         /// </summary>
-        public RelayCommand<Window> MinWindowLoadCommand { get; private set; }
+        public RelayCommand<Window> MainWindowLoadCommand { get; private set; }
 
         /// <summary>
         /// 清空播放记录的命令
@@ -145,7 +145,7 @@ namespace VideoPlay.ViewModel
             CaptureBitmapCommand = new RelayCommand(CaptureBitmapCommandExcuted);
             OpenUrlWindowsCommand = new RelayCommand(OpenUrlWindowsExcuted);
             OpenUrlCommand =new RelayCommand<Window>(OpenUrlCommandExcuted);
-            MinWindowLoadCommand = new RelayCommand<Window>(MinWindowLoadCommandExcuted);
+            MainWindowLoadCommand = new RelayCommand<Window>(MainWindowLoadCommandExcuted);
             PlayListShowCommand = new RelayCommand(PlayListShowCommandExcuted);
             ClearingPlaylists = new RelayCommand(ClearingPlaylistsExcuted);
             // Each message on MediaElementUpdateToken calls MediaElementUpdate, which attaches the
@@ -513,8 +513,8 @@ namespace VideoPlay.ViewModel
                 // Seeks to the current position plus 10 s times SpeedRatio, clamped at
                 // PlaybackEndTime when it is known. At 1x from 55 s with a 60 s end, this lands on
                 // 60 s.
-                double frist = 10*SpeedRatio + MediaElementHelper.MediaElement.Position.TotalSeconds;
-                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(frist <= (MediaElementHelper.MediaElement.PlaybackEndTime?.TotalSeconds ?? frist) ? frist : MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds));
+                double toSeconds = 10*SpeedRatio + MediaElementHelper.MediaElement.Position.TotalSeconds;
+                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(toSeconds <= (MediaElementHelper.MediaElement.PlaybackEndTime?.TotalSeconds ?? toSeconds) ? toSeconds : MediaElementHelper.MediaElement.PlaybackEndTime.Value.TotalSeconds));
                 await MediaElementHelper.MediaElement.StepForward();
                 // Resumes only when IsPlay is true, so a paused player stays paused after the
                 // seek.
@@ -545,8 +545,8 @@ namespace VideoPlay.ViewModel
             {
                 // Seeks to the current position minus 10 s times SpeedRatio, clamped at zero. At
                 // 2x from 30 s this lands on 10 s; from 15 s it lands on 0.
-                double frist = MediaElementHelper.MediaElement.Position.TotalSeconds - 10*SpeedRatio;
-                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(frist >= 0 ? frist : 0));
+                double toSeconds = MediaElementHelper.MediaElement.Position.TotalSeconds - 10*SpeedRatio;
+                await MediaElementHelper.MediaElement.Seek(TimeSpan.FromSeconds(toSeconds >= 0 ? toSeconds : 0));
                 await MediaElementHelper.MediaElement.StepBackward();
                 if (IsPlay)
                 {
@@ -670,7 +670,7 @@ namespace VideoPlay.ViewModel
             }
             // Reached when the dialog was cancelled. With nothing open yet, the left menu's
             // rbtPlayList is checked and its command run. MainWindow must already be set by
-            // MinWindowLoadCommandExcuted.
+            // MainWindowLoadCommandExcuted.
             if (!IsOpen)
             {
                 MainWindow.LeftMenu.rbtPlayList.IsChecked = true;
@@ -754,7 +754,7 @@ namespace VideoPlay.ViewModel
             {
                 if (videoPlayListModels == null)
                 {
-                    videoPlayListModels = new ObservableCollection<VideoPlayListModel>(new List<VideoPlayListModel>());
+                    videoPlayListModels = new ObservableCollection<VideoPlayListModel>();
                     foreach (var item in CustomXmlHelper.GetPlayListModels())
                     {
                         // File.Exists is false for stream addresses, so stored network entries go
@@ -816,7 +816,7 @@ namespace VideoPlay.ViewModel
                 {
                     // The field is assigned before RefreshPlayHistory runs, so the getter call
                     // inside it returns this collection instead of loading again.
-                    videoPlayHistoryModels = new ObservableCollection<VideoPlayListModel>(new List<VideoPlayListModel>());///列表数据
+                    videoPlayHistoryModels = new ObservableCollection<VideoPlayListModel>();///列表数据
                     RefreshPlayHistory();
                 }
                 return videoPlayHistoryModels;
@@ -1132,8 +1132,8 @@ namespace VideoPlay.ViewModel
         public void RefreshScreenShot()
         {
             screenShotModels.Clear();
-            DirectoryInfo translationInfoInfo = new DirectoryInfo(ValueBase.ScreenShotFolder);
-            foreach (FileInfo file in translationInfoInfo.GetFiles())
+            DirectoryInfo screenShotFolder = new DirectoryInfo(ValueBase.ScreenShotFolder);
+            foreach (FileInfo file in screenShotFolder.GetFiles())
             {
                 if (CheckFileType.CheckTrueFileName(file.FullName) == "6677")
                 {
@@ -1215,13 +1215,13 @@ namespace VideoPlay.ViewModel
             else
             {
                 ProgessControl view = new ProgessControl();
-                MaterialDesignThemes.Wpf.DialogHost.Show((object)view, "RootDialog", RootDialog.ClosingEventHandler);
-                var tile = LanguageHelper.GetValue("NetworkVideo");
+                MaterialDesignThemes.Wpf.DialogHost.Show(view, "RootDialog", RootDialog.ClosingEventHandler);
+                var title = LanguageHelper.GetValue("NetworkVideo");
                 System.Threading.Tasks.Task.Run(() =>
                 {
                     List<VideoPlayListModel> networkModels = new List<VideoPlayListModel>()
                     {
-                        new VideoPlayListModel() { Id = 1,Title =tile, FileSource = Url},
+                        new VideoPlayListModel() { Id = 1,Title =title, FileSource = Url},
                     };
                     ConcurrentQueue<VideoPlayListModel> queue = new ConcurrentQueue<VideoPlayListModel>(networkModels);
                     var threadCount = 3;
@@ -1232,12 +1232,12 @@ namespace VideoPlay.ViewModel
                     {
                         tasks[i] = Task.Factory.StartNew(() =>
                         {
-                            VideoPlayListModel infor;
-                            if (queue.IsEmpty || !queue.TryDequeue(out infor))
+                            VideoPlayListModel next;
+                            if (queue.IsEmpty || !queue.TryDequeue(out next))
                             {
                                 return;
                             }
-                            PlayVideo(infor);
+                            PlayVideo(next);
                             // Same countdown scheme as for local files. With one queued item and
                             // three workers, one worker adds it, dropping the count from 1 to 0,
                             // and the other two return without work.
@@ -1249,12 +1249,12 @@ namespace VideoPlay.ViewModel
                         int index = Task.WaitAny(tasks);
                         tasks[index] = Task.Factory.StartNew(() =>
                         {
-                            VideoPlayListModel infor;
-                            if (queue.IsEmpty || !queue.TryDequeue(out infor))
+                            VideoPlayListModel next;
+                            if (queue.IsEmpty || !queue.TryDequeue(out next))
                             {
                                 return;
                             }
-                            PlayVideo(infor);
+                            PlayVideo(next);
                             countdownEvent.Signal();
                         });
 
@@ -1289,10 +1289,10 @@ namespace VideoPlay.ViewModel
             }
         }
         /// <summary>
-        /// 最小化时候加载的时候UI控件初始化
+        /// 主窗口加载完成时记下主窗口
         /// </summary>
         /// <param name="window"></param>
-        public void MinWindowLoadCommandExcuted(Window window)
+        public void MainWindowLoadCommandExcuted(Window window)
         {
             // MainWindow stays null until this runs.
             MainWindow = (MainWindow)window;
