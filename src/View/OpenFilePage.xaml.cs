@@ -29,17 +29,17 @@ namespace VideoPlay.View
             try
             {
                 // FileDrop data holds the full paths of the dropped items.
-                Array al = (Array)e.Data.GetData(DataFormats.FileDrop);
-                for (int i = 0; i < al.Length; i++)
+                Array droppedPaths = (Array)e.Data.GetData(DataFormats.FileDrop);
+                for (int i = 0; i < droppedPaths.Length; i++)
                 {
-                    string temppath = al.GetValue(i).ToString();
+                    string temppath = droppedPaths.GetValue(i).ToString();
                      FileInfo temp = new FileInfo(temppath);
                     // Only folders are accepted. The first plain file stops the loop, so folders
                     // before it are added and those after it are not.
                     if ((temp.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                     {
                         DirectoryInfo di = new DirectoryInfo(temppath);
-                        FolderModel path = new FolderModel
+                        FolderModel folder = new FolderModel
                         {
                             FolderName = di.Name,
                             CanDelete = true,
@@ -47,8 +47,8 @@ namespace VideoPlay.View
                         };
                         // The folder goes both into the bound list and into the XML store. Nothing
                         // here checks whether the folder is already listed.
-                        App.Locator.OpenFileFolder.FolderList.Add(path);
-                        CustomXmlHelper.AddFolderModel(path);
+                        App.Locator.OpenFileFolder.FolderList.Add(folder);
+                        CustomXmlHelper.AddFolderModel(folder);
                         e.Effects = DragDropEffects.Link;
                     }
                     else

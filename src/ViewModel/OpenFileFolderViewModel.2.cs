@@ -274,7 +274,7 @@ namespace VideoPlay.ViewModel
             Task.Run(() =>
             {
                 DirectoryInfo folder = new DirectoryInfo(model.FolderFullName);
-                Recursion(folder, version);
+                ScanVideoFiles(folder, version);
             });
         }
 
@@ -289,7 +289,7 @@ namespace VideoPlay.ViewModel
                 foreach (var item in folders)
                 {
                     DirectoryInfo folder = new DirectoryInfo(item.FolderFullName);
-                    Recursion(folder, version, fileName);
+                    ScanVideoFiles(folder, version, fileName);
                 }
             });
         }
@@ -300,7 +300,7 @@ namespace VideoPlay.ViewModel
         /// <param name="directory">文件夹</param>
         /// <param name="version">the scan's number; once a newer scan has started, this one adds nothing more</param>
         /// <param name="fileName">模糊搜索文件名</param>
-        private void Recursion(DirectoryInfo directory, int version, string fileName = null)
+        private void ScanVideoFiles(DirectoryInfo directory, int version, string fileName = null)
         {
             // Thumbnails are 256 wide and 256 * 9 / 16 = 144 high, a 16:9 size.
             int pic_size = 256;

@@ -23,7 +23,7 @@ namespace VideoPlay.ViewModel
     /// </summary>
     public class OpenFileFolderViewModel:ViewModelBase
     {
-        private VideoPlayPage playfilemodel;
+        private VideoPlayPage playPage;
         private ObservableCollection<FolderModel> folderList;
         private ObservableCollection<VideoFileModel> videoFileList;
         private bool hasVideoFile;
@@ -93,14 +93,14 @@ namespace VideoPlay.ViewModel
         {
             // The current VideoPlayPage is reused while it is on screen. The first play, or any
             // play from another page, builds a new one.
-            if (NavigateHelper.Frame.Content!=playfilemodel) 
+            if (NavigateHelper.Frame.Content!=playPage) 
             {
-                playfilemodel = new VideoPlayPage(obj);
-                NavigateHelper.Frame.Content = playfilemodel;
+                playPage = new VideoPlayPage(obj);
+                NavigateHelper.Frame.Content = playPage;
             }
             else
             {
-                playfilemodel.ChangePlay(obj);
+                playPage.ChangePlay(obj);
             }
 
             CustomXmlHelper.AddPlayListModel(new PlayListModel() { FileSource =obj.FileFullName,VideoTitle=obj.FileName,AddTime=DateTime.Now });
@@ -169,10 +169,10 @@ namespace VideoPlay.ViewModel
             // The built-in folder is always first in the list and is never written to the XML
             // store.
             list.Add(new FolderModel() { FolderName = "FileFolder", CanDelete = false, FolderFullName = ValueBase.FileFolder });
-            var defaultFolder= CustomXmlHelper.GetFolderModels();
+            var storedFolders= CustomXmlHelper.GetFolderModels();
             // Stored folders missing on disk are created again, so a later scan of them finds an
             // empty directory instead of throwing.
-            foreach (var item in defaultFolder)
+            foreach (var item in storedFolders)
             {
                if (!Directory.Exists(item.FolderFullName))
 	            {
@@ -195,7 +195,7 @@ namespace VideoPlay.ViewModel
             Task.Run(() => {
 
                 DirectoryInfo directory = new DirectoryInfo(model.FolderFullName);
-                Recursion(directory, version);
+                ScanVideoFiles(directory, version);
             });
         }
 
@@ -209,7 +209,7 @@ namespace VideoPlay.ViewModel
                 foreach (var item in folders)
                 {
                     DirectoryInfo directory = new DirectoryInfo(item.FolderFullName);
-                    Recursion(directory, version, fileName);
+                    ScanVideoFiles(directory, version, fileName);
                 }     
             });
         }
@@ -222,7 +222,7 @@ namespace VideoPlay.ViewModel
         /// With fileName null or whitespace, every video file is listed. Once a newer scan has
         /// started, this one adds nothing more.
         /// </summary>
-        private void Recursion(DirectoryInfo directory,int version,string fileName=null)
+        private void ScanVideoFiles(DirectoryInfo directory,int version,string fileName=null)
         {
             // Thumbnails are 16:9, so the size is 256 wide by 256 * 9 / 16 = 144 high.
             int pic_size = 256;
