@@ -25,7 +25,7 @@ namespace VideoPlay.View
     {
         /// <summary>
         /// Maps each display name shown in cmbLanguage to its region code. It is rebuilt on every
-        /// LoadLanguage, so Confirm can look up whatever name the combo box currently holds.
+        /// LoadSettings, so Confirm can look up whatever name the combo box currently holds.
         /// </summary>
         private static Dictionary<string, string> languageDic;
         public SettingPage()
@@ -36,16 +36,16 @@ namespace VideoPlay.View
 
         private void SettingPage_Loaded(object sender, RoutedEventArgs e)
         {
-            // Runs LoadLanguage synchronously on the UI thread at Loaded priority.
+            // Runs LoadSettings synchronously on the UI thread at Loaded priority.
             Application.Current.Dispatcher.Invoke(() =>
             {
-                LoadLanguage();
+                LoadSettings();
             }, DispatcherPriority.Loaded);
         }
 
         private void RefreshLanguage(bool obj)
         {
-            LoadLanguage();
+            LoadSettings();
         }
 
         /// <summary>
@@ -53,15 +53,13 @@ namespace VideoPlay.View
         /// edits. If the registry read throws, it returns before the language list and other
         /// controls are filled, so they keep their previous contents.
         /// </summary>
-        private void LoadLanguage()
+        private void LoadSettings()
         {
             try
             {
                 RegistryKey regService = Registry.CurrentUser;
-                RegistryKey sv = regService.OpenSubKey("SOFTWARE");
                 RegistryKey regist = regService.OpenSubKey(@"Software\\Microsoft\\Windows\\CurrentVersion\\Run\");
                 var value = regist.GetValue("JcShutdown");
-                sv.Close();
                 regist.Close();
                 // Autostart reads as on only when the Run value matches exactly the quoted exe
                 // path plus " autostart", the string startup(true) writes. For example,
@@ -69,11 +67,11 @@ namespace VideoPlay.View
                 // reads as off.
                 if (value == null || ("\"" + Forms.Application.ExecutablePath + "\" autostart" != value.ToString()))
                 {
-                    kj.IsChecked = false;
+                    chbStartup.IsChecked = false;
                 }
                 else
                 {
-                    kj.IsChecked = true;
+                    chbStartup.IsChecked = true;
                 }
             }
             catch (Exception ex)
@@ -99,7 +97,7 @@ namespace VideoPlay.View
             }
             chbSend.IsChecked = ValueBase.IsSend;
             // The label names the action the checkbox stands for: "CloseSend" while checked,
-            // "OpenSend" while unchecked. The same rule applies to kj and kjSend.
+            // "OpenSend" while unchecked. The same rule applies to chbStartup and txtStartup.
             if (chbSend.IsChecked == true)
             {
                 txtSend.Text = LanguageHelper.GetValue("CloseSend");
@@ -109,13 +107,13 @@ namespace VideoPlay.View
                 txtSend.Text = LanguageHelper.GetValue("OpenSend");
             }
 
-            if (kj.IsChecked == true)
+            if (chbStartup.IsChecked == true)
             {
-                kjSend.Text = LanguageHelper.GetValue("CloseSend");
+                txtStartup.Text = LanguageHelper.GetValue("CloseSend");
             }
             else
             {
-                kjSend.Text = LanguageHelper.GetValue("OpenSend");
+                txtStartup.Text = LanguageHelper.GetValue("OpenSend");
             }
             radioExit.IsChecked = ValueBase.IsExit;
             txtFileFolder.Text = ValueBase.ProjectFileFolder;
@@ -143,7 +141,7 @@ namespace VideoPlay.View
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            LoadLanguage();
+            LoadSettings();
         }
 
         /// <summary>
@@ -163,7 +161,7 @@ namespace VideoPlay.View
                 ValueBase.IsSend = chbSend.IsChecked == true;
                 // Applied before the labels are re-read, so they come from the new language.
                 LanguageHelper.LanguageSetting(language);
-                if (kj.IsChecked == false)
+                if (chbStartup.IsChecked == false)
                 {
                     startup(false);
                 }
@@ -181,13 +179,13 @@ namespace VideoPlay.View
                     txtSend.Text = LanguageHelper.GetValue("OpenSend");
                 }
 
-                if (kj.IsChecked == true)
+                if (chbStartup.IsChecked == true)
                 {
-                    kjSend.Text = LanguageHelper.GetValue("CloseSend");
+                    txtStartup.Text = LanguageHelper.GetValue("CloseSend");
                 }
                 else
                 {
-                    kjSend.Text = LanguageHelper.GetValue("OpenSend");
+                    txtStartup.Text = LanguageHelper.GetValue("OpenSend");
                 }
             }
             catch (Exception)
@@ -195,7 +193,7 @@ namespace VideoPlay.View
                 codeResult = false;
             }
             // Re-reads stored values so the page shows what was actually saved.
-            LoadLanguage();
+            LoadSettings();
             App.Locator.Main.InitLoadOtherProducts();
             App.LanguageChange();
             var msg = LanguageHelper.GetValue("SaveSetting");
@@ -254,7 +252,6 @@ namespace VideoPlay.View
             }
             else
             {
-                var exePath = Forms.Application.ExecutablePath;
                 RegistryKey regService = Registry.CurrentUser;
                 RegistryKey regist = regService.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
                 regist.DeleteValue("JcShutdown", false);
@@ -263,14 +260,14 @@ namespace VideoPlay.View
             }
         }
 
-        private void kj_Checked(object sender, RoutedEventArgs e)
+        private void chbStartup_Checked(object sender, RoutedEventArgs e)
         {
-            kjSend.Text = LanguageHelper.GetValue("CloseSend");
+            txtStartup.Text = LanguageHelper.GetValue("CloseSend");
         }
 
-        private void kj_Unchecked(object sender, RoutedEventArgs e)
+        private void chbStartup_Unchecked(object sender, RoutedEventArgs e)
         {
-            kjSend.Text = LanguageHelper.GetValue("OpenSend");
+            txtStartup.Text = LanguageHelper.GetValue("OpenSend");
         }
     }
 }
