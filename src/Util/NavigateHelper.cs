@@ -17,7 +17,7 @@ namespace VideoPlay.Util
         /// </summary>
         public static void ToggleFullscreenCommandExcuted()
         {
-            var window = Application.Current.MainWindow as Window;
+            var window = Application.Current.MainWindow;
             if (window.WindowState == WindowState.Maximized)
             {
                 window.WindowState = WindowState.Normal;
@@ -38,7 +38,7 @@ namespace VideoPlay.Util
         /// </summary>
         public static void NormalScreenCommandExcuted()
         {
-            var window = Application.Current.MainWindow as Window;
+            var window = Application.Current.MainWindow;
             if (window.WindowState == WindowState.Maximized)
             {
                 window.WindowState = WindowState.Normal;
