@@ -66,13 +66,13 @@ namespace VideoPlay.Util
             {
                 // Characters 12 and 13 are the byte at index 6. Values other than "06" and "00"
                 // fall through to the raw header.
-                string fileTye = fileHeader.Substring(12, 2);
+                string fileType = fileHeader.Substring(12, 2);
                 //doc 或者zip 压缩格式
-                if (fileTye.Equals("06"))
+                if (fileType.Equals("06"))
                 {
                     return "doc";
                 }
-                if (fileTye.Equals("00"))
+                if (fileType.Equals("00"))
                 {
                     return "zip";
                 }

@@ -12,8 +12,8 @@ namespace VideoPlay.View
         {
             InitializeComponent();
             // Closing by any route hides the URL indicator on the player view model.
-            this.Closed += Empty;
-            this.Loaded += Test;
+            this.Closed += OpenUrlPage_Closed;
+            this.Loaded += OpenUrlPage_Loaded;
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -29,13 +29,13 @@ namespace VideoPlay.View
 
         }
 
-        private void Empty(object sender, System.EventArgs e)
+        private void OpenUrlPage_Closed(object sender, System.EventArgs e)
         {
             App.Locator.VideoPlay.VisIsUrl = Visibility.Hidden;
 
         }
 
-        private void Test(object sender, RoutedEventArgs e)
+        private void OpenUrlPage_Loaded(object sender, RoutedEventArgs e)
         {
             // Text taller than 30 pixels gets a 210-pixel window instead of 200.
             if (this.text.ActualHeight > 30)

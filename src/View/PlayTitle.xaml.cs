@@ -32,24 +32,24 @@ namespace VideoPlay.View
 
         private void btnMax_Click(object sender, RoutedEventArgs e)
         {
-            Window temp = Application.Current.MainWindow;
+            Window window = Application.Current.MainWindow;
             // Maximised uses no border so content fills the screen; normal restores a 20-pixel
             // border. Maximised keeps the display awake; normal lets it sleep again.
-            if (temp.WindowState == WindowState.Maximized)
+            if (window.WindowState == WindowState.Maximized)
             {
-                temp.WindowState = WindowState.Normal;
+                window.WindowState = WindowState.Normal;
                 App.Locator.VideoPlay.MainWindow.BorderThickness = new Thickness(20);      
                 WindowStatus.EnableDisplayTimeout();
             }
             else
             {
-                temp.WindowState = WindowState.Maximized;
+                window.WindowState = WindowState.Maximized;
                 App.Locator.VideoPlay.MainWindow.BorderThickness = new Thickness(0);   
                 WindowStatus.DisableDisplayTimeout();
             }
             // This must follow the state change so listeners on WindowStateToken receive the new
             // state.
-            Messenger.Default.Send(temp.WindowState, MessengerTokenHelper.WindowStateToken);
+            Messenger.Default.Send(window.WindowState, MessengerTokenHelper.WindowStateToken);
 
         }
 

@@ -15,7 +15,7 @@ namespace VideoPlay.ViewModel
         public NavigateViewModel()
         {
             HistoryCommand = new RelayCommand(HistoryCommandExcuted, false);
-            PlayListCommand = new RelayCommand(PlayListCommandCommandExcuted, false);
+            PlayListCommand = new RelayCommand(PlayListCommandExcuted, false);
 
             OpenFileCommand = new RelayCommand(OpenFileCommandExcuted, false);
             ScreenShotCommand = new RelayCommand(ScreenShotCommandExcuted, false);
@@ -73,7 +73,7 @@ namespace VideoPlay.ViewModel
             }
         }
 
-        private async void PlayListCommandCommandExcuted()
+        private async void PlayListCommandExcuted()
         {
             if (!(NavigateHelper.Frame.Content is PlayListPage))
             {

@@ -20,7 +20,7 @@ namespace VideoPlay.ViewModel
         public NavigateViewModel()
         {
             HistoryCommand = new RelayCommand(HistoryCommandExcuted);
-            PlayListCommand = new RelayCommand(PlayListCommandCommandExcuted);
+            PlayListCommand = new RelayCommand(PlayListCommandExcuted);
             OpenFileCommand = new RelayCommand(OpenFileCommandExcuted);
             ScreenShotCommand = new RelayCommand(ScreenShotCommandExcuted);
             MoreCommand = new RelayCommand(MoreCommandExcuted);
@@ -84,7 +84,7 @@ namespace VideoPlay.ViewModel
             }
         }
 
-        private async void PlayListCommandCommandExcuted()
+        private async void PlayListCommandExcuted()
         {
             try
             {
@@ -162,7 +162,7 @@ namespace VideoPlay.ViewModel
             {
                 // This call is not awaited. The async void method returns at its first await and
                 // finishes on the dispatcher.
-                PlayListCommandCommandExcuted();
+                PlayListCommandExcuted();
 
             }
         }
