@@ -15,21 +15,21 @@ namespace VideoPlay.Util
         {
             // Opening throws for missing or locked files; only the reads are inside the try.
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            BinaryReader r = new BinaryReader(fs);
-            string bx = " ";
+            BinaryReader reader = new BinaryReader(fs);
+            string fileclass = " ";
             try
             {
-                bx = r.ReadByte().ToString();
-                byte b = r.ReadByte();
-                bx += b.ToString();
+                fileclass = reader.ReadByte().ToString();
+                byte b = reader.ReadByte();
+                fileclass += b.ToString();
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
             }
-            r.Close();
+            reader.Close();
             fs.Close();
-            return bx;
+            return fileclass;
         }
 
         /// <summary>

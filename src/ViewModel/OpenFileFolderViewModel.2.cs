@@ -221,8 +221,8 @@ namespace VideoPlay.ViewModel
         private void OpenFolderCommandExcuted(FolderModel obj)
         {
             RefreshVideoFileList(obj);
-            VideoListPage videoPlayPage = new VideoListPage();
-            NavigateHelper.Frame.Content = videoPlayPage;
+            VideoListPage videoListPage = new VideoListPage();
+            NavigateHelper.Frame.Content = videoListPage;
         }
 
         private void DeleteFolderCommandExcuted(FolderModel obj)

@@ -177,18 +177,18 @@ namespace VideoPlay.ViewModel
         {
             // Second-resolution timestamp names the file, so two captures within one second target
             // the same path.
-            string str = DateTime.Now.ToString("yyyyMMddHHmmss");
+            string code = DateTime.Now.ToString("yyyyMMddHHmmss");
 
-            var _path = Path.Combine(ValueBase.ScreenShotFolder, str + ".png");
+            var filename = Path.Combine(ValueBase.ScreenShotFolder, code + ".png");
             var image = await MediaElementHelper.MediaElement.CaptureBitmapAsync();
-            image.Save(_path);
+            image.Save(filename);
             image.Dispose();
             if (ValueBase.IsSend)
             {
-                BitmapImage bitmap = new BitmapImage(new Uri(_path));
+                BitmapImage bitmap = new BitmapImage(new Uri(filename));
                 FancyBalloon fancyBalloon = new FancyBalloon()
                 {
-                    DataContext = new FancybolloonViewModel() { FileFullName = _path, ImageSource = bitmap }
+                    DataContext = new FancybolloonViewModel() { FileFullName = filename, ImageSource = bitmap }
                 };
                 App.Taskbar.ShowCustomBalloon(fancyBalloon, System.Windows.Controls.Primitives.PopupAnimation.Slide, 4 * 1000);
             }
